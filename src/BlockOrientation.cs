@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BlockOrientation
+{
+    public enum Orientation
+    {
+        Horizontal,
+        Vertical
+    }
+}
