@@ -61,7 +61,7 @@ public class FlurryControl : SingletonMB<FlurryControl>
 
     private int GetBasePlayCount()
     {
-        if(GlobalData.CurLevel == Level.Easy && 1 <= GlobalData.CurStageID && GlobalData.CurStageID <= 5)
+        if(GlobalData.CurLevel == Level.beginner && 1 <= GlobalData.CurStageID && GlobalData.CurStageID <= 5)
         {
             return 1;
         }

@@ -14,6 +14,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Qualetro.EventBusSystem;
+using static BlockOrientation;
 
 
 public class GameController : MonoBehaviour

@@ -73,6 +73,6 @@ public class PanelLevelup : PopupBase
     private void OnClick_OK()
     {
         // popupType is the value stored by base.Init.
-        GameManager.instance.ClosePopupWithoutTween(popupType);
+        GameManager.instance.ClosePopupWithoutTween(_popupType);
     }
 }

@@ -89,6 +89,6 @@ public class PanelLockLevelInfo : PopupBase
     //-- ButtonAction
     private void OnClick_Close()
     {
-        GameManager.instance.ClosePopupWithoutTween(popupType);
+        GameManager.instance.ClosePopupWithoutTween(_popupType);
     }
 }

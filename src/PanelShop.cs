@@ -3,7 +3,7 @@
  * Open refreshes the ad-removal button and localized prices. Each purchase click reports the
  * product on the event bus before calling GameManager.Purchase. A successful purchase either turns
  * on ad removal or opens the hint reward popup, whose Set adds the hints to storage. A rewarded
- * video grants bonus hints the same way, and a RemoveAD event hides the ad-removal button.
+ * video grants bonus hints the same way, and a ChangeNoAds event hides the ad-removal button.
  */
 using System.Collections.Generic;
 using Qualetro.EventBusSystem;
@@ -35,7 +35,7 @@ public class PanelShop : PopupBase
     public override void Init(Qualetro.PopupType _popupType)
     {
         base.Init(_popupType);
-        EventBus.Subscribe(OnGameEvent);
+        EventBus.Subscribe<Qualetro.GameEventType>(OnGameEvent);
     
         InitHintProductIds();
         InitProductNames();
@@ -176,7 +176,7 @@ public class PanelShop : PopupBase
     {
         switch (_e)
         {
-            case Qualetro.GameEventType.RemoveAD:
+            case Qualetro.GameEventType.ChangeNoAds:
                 SetNoAdsButton();
                 break;
         }
