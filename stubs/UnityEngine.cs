@@ -386,7 +386,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach( var g in GameObject.all.ToList() ) g.DestroyNow();
-			GameObject.all.Clear(); live.Clear(); timers.Clear(); OnFrame = null;
+			GameObject.all.Clear(); live.Clear(); timers.Clear(); OnFrame = null; Resources.assets.Clear();
 			Time.time = 0; Time.frameCount = 0; Time.timeScale = 1f; quitRequested = false;
 			PlayerPrefs.Load();
 		}
@@ -533,10 +533,18 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// No assets ship; every prefab is a blank placeholder object of the asked path.
+		// The prefabs the start registers, by path or by folder ("Sushi/"); no art ships, so any
+		// other prefab is a blank placeholder object of the asked path.
+		public static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
 		public static T Load<T>( string path ) where T : Object
 		{
-			if( typeof( T ) == typeof( GameObject ) ) { var g = new GameObject( path ); g.SetActive( false ); return g as T; }
+			if( typeof( T ) == typeof( GameObject ) )
+			{
+				if( assets.TryGetValue( path, out var a ) ) return a as T;
+				var folder = assets.Keys.FirstOrDefault( k => k.EndsWith( "/" ) && path.StartsWith( k ) );
+				if( folder != null ) return assets[folder] as T;
+				var g = new GameObject( path ); g.SetActive( false ); return g as T;
+			}
 			if( typeof( T ) == typeof( TextAsset ) )
 			{
 				string f = Path.Combine( AppContext.BaseDirectory, "data", path );
