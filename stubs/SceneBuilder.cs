@@ -62,22 +62,15 @@ namespace UnityEngine
 			return Build( t, name, parent );
 		}
 
-		// Sets a field by name, as the Inspector would; it may be private or in a base class.
-		public static void Set( object target, string field, object value )
+		// Sets or reads a field by name, as the Inspector would; it may be private or in a base class.
+		public static void Set( object target, string field, object value ) { Field( target, field ).SetValue( target, value ); }
+		public static object Get( object target, string field ) { return Field( target, field ).GetValue( target ); }
+		private static FieldInfo Field( object target, string field )
 		{
 			for( var t = target.GetType(); t != null; t = t.BaseType )
 			{
 				var f = t.GetField( field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly );
-				if( f != null ) { f.SetValue( target, value ); return; }
-			}
-			throw new MissingFieldException( target.GetType().Name, field );
-		}
-		public static object Get( object target, string field )
-		{
-			for( var t = target.GetType(); t != null; t = t.BaseType )
-			{
-				var f = t.GetField( field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly );
-				if( f != null ) return f.GetValue( target );
+				if( f != null ) return f;
 			}
 			throw new MissingFieldException( target.GetType().Name, field );
 		}
