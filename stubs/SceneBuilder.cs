@@ -38,6 +38,7 @@ namespace UnityEngine
 					if( v is IList l && l.Count > 0 ) continue;
 					if( v is Object o && o ) continue;
 					var item = ItemType( f.FieldType );
+					if( ( item ?? f.FieldType ).IsAssignableFrom( t ) ) continue; // a link to its own kind, not a child
 					if( item == null ) { if( Makes( f.FieldType ) ) f.SetValue( c, Make( f.FieldType, f.Name, c.transform ) ); continue; }
 					if( !Makes( item ) ) continue;
 					sizes.TryGetValue( t.Name + "." + f.Name, out int n );

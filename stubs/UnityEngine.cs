@@ -394,7 +394,8 @@ namespace UnityEngine
 		internal static object Call( object target, string method )
 		{
 			var m = Find( target.GetType(), method, 0 );
-			return m?.Invoke( target, null );
+			try { return m?.Invoke( target, null ); }
+			catch( TargetInvocationException e ) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture( e.InnerException ).Throw(); return null; }
 		}
 		public static object CallByName( object target, string method, object arg )
 		{

@@ -68,8 +68,10 @@ namespace UnityEngine.Purchasing
 		public Product purchasedProduct;
 	}
 
+	// A product's id per store: the same id may stand for several stores.
 	public class IDs : Dictionary<string, string>
 	{
+		public new void Add( string id, string store ) { this[store] = id; }
 	}
 
 	public static class GooglePlay { public const string Name = "GooglePlay"; }
