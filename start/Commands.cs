@@ -68,6 +68,15 @@ public class Commands
 		{
 			output.WriteLine( "moves: " + GameController.instance.TotalMove );
 			output.Write( BoardText( GameController.GameBoard ) );
+			// The hint: the ghost block the solver's next move puts down, beside the block it is for.
+			var ghost = new[] { GameController.hintBlock?.hintObj_2, GameController.hintBlock?.hintObj_3 }.FirstOrDefault( g => g != null && g.activeInHierarchy );
+			int hinted = Array.FindIndex( GameController.gameObjs, g => g.GetComponent<BlockMovement>().isthiscurrHintObj );
+			if( GameController.HintMode && ghost != null && hinted >= 0 )
+			{
+				float cell = GameController.BoxSize / 100f;
+				output.WriteLine( "hint: block " + hinted + " to row " + Mathf.RoundToInt( ( GameController.LeftTopPositon.y - ghost.transform.position.y ) / cell )
+					+ ", col " + Mathf.RoundToInt( ( ghost.transform.position.x - GameController.LeftTopPositon.x ) / cell ) );
+			}
 		}
 		var buttons = Buttons();
 		output.WriteLine( "buttons: " + string.Join( " ", buttons.Select( b => buttons.Count( x => x.name == b.name ) > 1 ? b.transform.parent.name + "/" + b.name : b.name ).Distinct() ) );
@@ -124,7 +133,8 @@ public class Commands
 		var to = block;
 		if( block.Orientation == BlockOrientation.Orientation.Horizontal ) to._col += cells; else to._row += cells;
 		var a = Camera.main.WorldToScreenPoint( go.transform.position );
-		var z = Camera.main.WorldToScreenPoint( GameController.GetBlockPosition( to ) );
+		// The finger stops a quarter cell short, as a hand does: the block snaps to the nearest cell.
+		var z = Vector3.Lerp( a, Camera.main.WorldToScreenPoint( GameController.GetBlockPosition( to ) ), 1f - 0.25f / Mathf.Abs( cells ) );
 		EasyTouch.TouchStart( go, a );
 		Engine.Step( World.Frame );
 		for( int k = 1; k <= 10; k++ ) { EasyTouch.TouchDown( go, Vector3.Lerp( a, z, k / 10f ) ); Engine.Step( World.Frame ); }

@@ -449,9 +449,9 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static bool quiet;
-		public static void Log( object o ) { if( !quiet ) Console.WriteLine( "[log] " + o ); }
-		public static void LogWarning( object o ) { if( !quiet ) Console.WriteLine( "[warn] " + o ); }
-		public static void LogError( object o ) { Console.WriteLine( "[error] " + o ); }
+		public static void Log( object o ) { if( !quiet ) Console.Error.WriteLine( "[log] " + o ); }
+		public static void LogWarning( object o ) { if( !quiet ) Console.Error.WriteLine( "[warn] " + o ); }
+		public static void LogError( object o ) { Console.Error.WriteLine( "[error] " + o ); }
 		public static void LogFormat( string f, params object[] a ) { Log( string.Format( f, a ) ); }
 	}
 
