@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class Commands
 {
-	public const string Help = "commands: show | press <button> | scroll <page> | drag <block> <cells> | back | step <frames> | wait <seconds> | quit";
+	public const string Help = "commands: show | press <button> | scroll <page> | drag <block> <cells> | back | restart | step <frames> | wait <seconds> | quit";
 	private readonly TextWriter output;
 	public bool quit;
 
@@ -28,6 +28,7 @@ public class Commands
 			case "back": Input.PressKey( KeyCode.Escape ); Engine.Run( 1f, World.Frame ); Show(); break;
 			case "step": for( int i = int.Parse( w[1] ); i > 0; i-- ) Engine.Step( World.Frame ); break;
 			case "wait": Engine.Run( float.Parse( w[1], System.Globalization.CultureInfo.InvariantCulture ), World.Frame ); break;
+			case "restart": World.Boot(); Show(); break;
 			case "quit": quit = true; break;
 			default: output.WriteLine( Help ); break;
 		}
@@ -48,7 +49,12 @@ public class Commands
 	private static string PathOf( Transform t, Transform top ) { return t == top || t.parent == null ? t.name : PathOf( t.parent, top ) + "/" + t.name; }
 	// Shown: active and on the screen, not on a page scrolled aside.
 	private static bool Shown( Component c ) { return c.gameObject.activeInHierarchy && Mathf.Abs( Camera.main.WorldToScreenPoint( c.transform.position ).x - Screen.width / 2f ) < Screen.width; }
-	private static List<UIButton> Buttons() { return Visible().SelectMany( g => g.GetComponentsInChildren<UIButton>() ).Where( b => b.isEnabled && Shown( b ) ).ToList(); }
+	// What takes a tap: NGUI buttons, and the toggles that take NGUI's OnClick message themselves.
+	private static List<MonoBehaviour> Buttons()
+	{
+		return Visible().SelectMany( g => g.GetComponentsInChildren<MonoBehaviour>() )
+			.Where( b => ( b is UIButton u ? u.isEnabled : b is CustomToggle ) && Shown( b ) ).ToList();
+	}
 
 	public void Show()
 	{
@@ -79,6 +85,7 @@ public class Commands
 			}
 		}
 		var buttons = Buttons();
+		if( Heyzap.HZBannerAd.showing ) output.WriteLine( "ad banner: showing" );
 		output.WriteLine( "buttons: " + string.Join( " ", buttons.Select( b => buttons.Count( x => x.name == b.name ) > 1 ? b.transform.parent.name + "/" + b.name : b.name ).Distinct() ) );
 	}
 
@@ -113,7 +120,7 @@ public class Commands
 		if( Popups.IsBlocked() ) { output.WriteLine( "input is blocked" ); return; }
 		var b = Buttons().FirstOrDefault( x => x.name == name ) ?? Buttons().FirstOrDefault( x => PathOf( x.transform, null ).EndsWith( name ) );
 		if( b == null ) { output.WriteLine( "no button " + name + " shows" ); return; }
-		b.Press();
+		if( b is UIButton u ) u.Press(); else b.SendMessage( "OnClick" );
 		Engine.Run( 2f, World.Frame );
 		Show();
 	}

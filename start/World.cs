@@ -16,6 +16,7 @@ public static class World
 	public static void Boot()
 	{
 		Engine.Reset();
+		Heyzap.HZBannerAd.showing = false;
 		var fonts = new GameObject( "Fonts" );
 		fonts.AddComponent<UIFont>();
 		fonts.SetActive( false );
@@ -30,7 +31,8 @@ public static class World
 		SceneManager.loaded = null;
 		splash.SetActive( true );
 		for( int i = 0; i < 300 && SceneManager.loaded != "PP_Lobby"; i++ ) Engine.Step( Frame );
-		UnityEngine.Object.Destroy( splash );
+		// Loading a scene ends every object of the one before.
+		foreach( var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where( t => t.parent == null ) ) UnityEngine.Object.Destroy( t.gameObject );
 		BuildLobby();
 		Engine.Run( 3f, Frame );
 	}
@@ -137,10 +139,12 @@ public static class World
 			var sound = clearStars[i].AddComponent<UIPlayAudiotoolkit>();
 			sound.audioID = "SFX_Star"; sound.trigger = UIPlayAudiotoolkit.Trigger.Custom;
 		}
+		// The shop's restore button is wired in the scene, to GameManager.
+		EventDelegate.Add( ( (UIButton)SceneBuilder.Get( PopupOf<PanelShop>( list ), "btnRestore" ) ).onClick, gm.RestorePurchases );
 		SceneBuilder.Set( PopupOf<PanelAttendance>( list ), "randomRates", new[] { 60, 30, 10 } );
 		var codes = new[] { "en", "ko", "ja", "zh-cn", "zh-tw", "de", "fr", "es", "it", "pt", "ru", "th", "id", "vi", "tr" };
 		var langs = (List<LanguageButton>)SceneBuilder.Get( PopupOf<PanelLanguage>( list ), "btnLanguageList" );
-		for( int i = 0; i < langs.Count; i++ ) SceneBuilder.Set( langs[i], "language", codes[i] );
+		for( int i = 0; i < langs.Count; i++ ) { SceneBuilder.Set( langs[i], "language", codes[i] ); langs[i].name = codes[i]; }
 
 		foreach( var act in root.GetComponentsInChildren<HintStageEnterAct>( true ) ) act.gameObject.AddComponent<TweenScale>().duration = 0.5f;
 
