@@ -1,6 +1,7 @@
 /*
  * One shared MonoBehaviour of type T. instance is the object the scene holds, or a new one made
- * on its own GameObject the first time it is asked for.
+ * on its own GameObject the first time it is asked for, kept across scene loads: the splash
+ * starts the SDK singletons that the lobby goes on using.
  */
 using UnityEngine;
 
@@ -19,6 +20,7 @@ public class SingletonMB<T> : MonoBehaviour where T : MonoBehaviour
 			if (_instance == null)
 			{
 				_instance = new GameObject(typeof(T).Name).AddComponent<T>();
+				DontDestroyOnLoad(_instance.gameObject);
 			}
 			return _instance;
 		}

@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class Commands
 {
-	public const string Help = "commands: show | press <button> | scroll <page> | drag <block> <cells> | back | restart | step <frames> | wait <seconds> | quit";
+	public const string Help = "commands: show | press <button> | scroll <page> | drag <block> <cells> | back | step <frames> | wait <seconds> | quit";
 	private readonly TextWriter output;
 	public bool quit;
 
@@ -28,7 +28,6 @@ public class Commands
 			case "back": Input.PressKey( KeyCode.Escape ); Engine.Run( 1f, World.Frame ); Show(); break;
 			case "step": for( int i = int.Parse( w[1] ); i > 0; i-- ) Engine.Step( World.Frame ); break;
 			case "wait": Engine.Run( float.Parse( w[1], System.Globalization.CultureInfo.InvariantCulture ), World.Frame ); break;
-			case "restart": World.Boot(); Show(); break;
 			case "quit": quit = true; break;
 			default: output.WriteLine( Help ); break;
 		}

@@ -11,12 +11,11 @@ public static class World
 {
 	public const float Frame = 1f / 30f;
 
-	// A fresh program start: the splash runs until it loads the lobby, then the lobby is built and
+	// The program's start, once per process (the game's statics live as long as it): the splash runs until it loads the lobby, then the lobby is built and
 	// GameManager.Start opens the title.
 	public static void Boot()
 	{
 		Engine.Reset();
-		Heyzap.HZBannerAd.showing = false;
 		var fonts = new GameObject( "Fonts" );
 		fonts.AddComponent<UIFont>();
 		fonts.SetActive( false );
@@ -31,8 +30,8 @@ public static class World
 		SceneManager.loaded = null;
 		splash.SetActive( true );
 		for( int i = 0; i < 300 && SceneManager.loaded != "PP_Lobby"; i++ ) Engine.Step( Frame );
-		// Loading a scene ends every object of the one before.
-		foreach( var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where( t => t.parent == null ) ) UnityEngine.Object.Destroy( t.gameObject );
+		// Loading a scene ends every object of the one before, but those kept by DontDestroyOnLoad.
+		foreach( var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where( t => t.parent == null && !t.gameObject.keptOnLoad ) ) UnityEngine.Object.Destroy( t.gameObject );
 		BuildLobby();
 		Engine.Run( 3f, Frame );
 	}

@@ -48,7 +48,7 @@ namespace UnityEngine
 			else if( o is Component c ) c.DestroyNow();
 		}
 		public static void DestroyImmediate( Object o ) { Destroy( o ); }
-		public static void DontDestroyOnLoad( Object o ) { }
+		public static void DontDestroyOnLoad( Object o ) { ( o as GameObject ?? ( (Component)o ).gameObject ).keptOnLoad = true; }
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
@@ -62,6 +62,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		private bool active = true;
 		public string tag = "Untagged";
+		public bool keptOnLoad; // DontDestroyOnLoad: the next scene's load leaves it
 		public int layer;
 		public Transform transform { get; private set; }
 

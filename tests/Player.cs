@@ -1,0 +1,27 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+// Runs the start as a user would, in its own process with its own save folder, typing the given
+// commands; returns what it printed, the engine's log after it.
+public sealed class Player : IDisposable
+{
+	public readonly string save = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	public static readonly string[] PastAttendance = { "press btnOK", "press btnClose" };
+
+	public string Play(params string[] commands)
+	{
+		var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Start.dll"))
+		{ RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false };
+		start.Environment["GAME_DATA_DIR"] = save;
+		using var p = Process.Start(start);
+		var log = p.StandardError.ReadToEndAsync();
+		foreach (var c in commands) p.StandardInput.WriteLine(c);
+		p.StandardInput.Close();
+		string output = p.StandardOutput.ReadToEnd();
+		p.WaitForExit();
+		return output + log.Result;
+	}
+
+	public void Dispose() { if (Directory.Exists(save)) Directory.Delete(save, true); }
+}

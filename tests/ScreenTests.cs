@@ -1,0 +1,21 @@
+using System.Linq;
+using Xunit;
+
+public class ScreenTests
+{
+	[Fact]
+	public void TitleToALockedLevelToStageOneAndBackToTheExitPopup()
+	{
+		using var player = new Player();
+		string o = player.Play(Player.PastAttendance.Concat(new[] { "press btnPlay", "press selectButtons1/btn", "press btnClose",
+			"press selectButtons0/btn", "press StageButton0/btnSelect", "back", "press btnStages", "back", "back", "back", "press btnYes" }).ToArray());
+		Assert.Contains("AudioController.PlayMusic Pizz Menu BASIC LOOP", o);
+		Assert.Contains("screen: SceneSelectLevel", o);
+		Assert.Contains("PanelLockLevelInfo/lblCondition: 10 stars", o);
+		Assert.Contains("StageButton4/lblStage: 5", o);
+		Assert.Contains("gameController/lblStage: 1", o);
+		Assert.Contains("popups: pause", o);
+		Assert.Contains("popups: exitGame", o);
+		Assert.Contains("(the game quit)", o);
+	}
+}
