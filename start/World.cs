@@ -138,6 +138,10 @@ public static class World
 			var sound = clearStars[i].AddComponent<UIPlayAudiotoolkit>();
 			sound.audioID = "SFX_Star"; sound.trigger = UIPlayAudiotoolkit.Trigger.Custom;
 		}
+		// The hint popup's two layouts hold their own buttons: OK with one ad button, the shop with the other.
+		var hintPopup = PopupOf<PanelHint>( list );
+		foreach( var (field, layout) in new[] { ( "btnOK", "modeNormal" ), ( "normalRewardButton", "modeNormal" ), ( "btnShop", "modeNoHint" ), ( "noHintRewardButton", "modeNoHint" ) } )
+			( (Component)SceneBuilder.Get( hintPopup, field ) ).transform.SetParent( ( (GameObject)SceneBuilder.Get( hintPopup, layout ) ).transform );
 		// The shop's restore button is wired in the scene, to GameManager.
 		EventDelegate.Add( ( (UIButton)SceneBuilder.Get( PopupOf<PanelShop>( list ), "btnRestore" ) ).onClick, gm.RestorePurchases );
 		SceneBuilder.Set( PopupOf<PanelAttendance>( list ), "randomRates", new[] { 60, 30, 10 } );

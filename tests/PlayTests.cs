@@ -1,0 +1,35 @@
+using System.Linq;
+using Xunit;
+
+public class PlayTests
+{
+	static readonly string[] StageOne = Player.PastAttendance.Concat(new[] { "press btnPlay", "press selectButtons0/btn", "press StageButton0/btnSelect" }).ToArray();
+
+	[Fact]
+	public void StageOnePlayedInTheLeastMovesAndThenWithExtraMovesAndAnUndoGivesFewerStars()
+	{
+		using var player = new Player();
+		string o = player.Play(StageOne.Concat(new[] { "drag 2 -1", "drag 0 5", "press btnReplay", "press states1",
+			"drag 7 -1", "drag 7 1", "drag 7 -1", "drag 7 1", "drag 1 -1", "press btnUnDo", "drag 2 -1", "drag 0 5", "press btnNext" }).ToArray());
+		Assert.Contains("PanelClear/lblResult: Perfect\n  PanelClear/lblMove: Moves: 2", o);
+		Assert.Contains("moves: 5\n  866.4.\n  8..24.\n  00.21. >", o);
+		Assert.Contains("moves: 4\n  866.4.\n  8..24.\n  00.2.. >", o);
+		Assert.Contains("PanelClear/lblResult: Great\n  PanelClear/lblMove: Moves: 6", o);
+		Assert.Contains("gameController/lblBestMoves: 2/2", o);
+		Assert.Contains("gameController/lblStage: 2", o);
+	}
+
+	[Fact]
+	public void AHintShowsTheSolversFirstMoveAndWithNoneLeftTheHintPopupOffersTheShop()
+	{
+		using var player = new Player();
+		var hintAgain = new[] { "press btnStagePrev", "press btnOK", "press btnStageNext", "press states0", "press btnOK" };
+		string o = player.Play(StageOne.Concat(new[] { "drag 2 -1", "drag 0 5", "press btnNext", "press states0", "press btnOK" })
+			.Concat(Enumerable.Repeat(hintAgain, 4).SelectMany(c => c)).ToArray());
+		Assert.Contains("hint: block 2 to row 0, col 3", o);
+		Assert.Contains("hint: block 7 to row 3, col 5", o);
+		Assert.Contains("btnHint/lblHintNum: 0", o);
+		Assert.Contains("buttons: btnCancel btnShop on", o);
+		Assert.DoesNotContain("lblHintNum: -", o);
+	}
+}
