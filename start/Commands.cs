@@ -84,6 +84,8 @@ public class Commands
 			}
 		}
 		var buttons = Buttons();
+		var bgm = AudioController.GetCategory( "BGM" );
+		if( AudioController.music != null ) output.WriteLine( "music: " + AudioController.music + ( bgm.Volume == 0f || bgm.paused ? " (muted)" : "" ) );
 		if( Heyzap.HZBannerAd.showing ) output.WriteLine( "ad banner: showing" );
 		output.WriteLine( "buttons: " + string.Join( " ", buttons.Select( b => buttons.Count( x => x.name == b.name ) > 1 ? b.transform.parent.name + "/" + b.name : b.name ).Distinct() ) );
 	}

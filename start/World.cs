@@ -33,6 +33,7 @@ public static class World
 		// Loading a scene ends every object of the one before, but those kept by DontDestroyOnLoad.
 		foreach( var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where( t => t.parent == null && !t.gameObject.keptOnLoad ) ) UnityEngine.Object.Destroy( t.gameObject );
 		BuildLobby();
+		SceneManager.SceneLoaded( "PP_Lobby" );
 		Engine.Run( 3f, Frame );
 	}
 

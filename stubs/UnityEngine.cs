@@ -652,10 +652,15 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
+	public struct Scene { public string name; }
+	public enum LoadSceneMode { Single, Additive }
 	public static class SceneManager
 	{
 		public static string loaded;
+		public static event System.Action<Scene, LoadSceneMode> sceneLoaded;
 		public static void LoadScene( string name ) { Debug.Log( "SceneManager.LoadScene " + name ); loaded = name; }
+		// The start calls this once it has made the loaded scene's objects, before their Start.
+		public static void SceneLoaded( string name ) { sceneLoaded?.Invoke( new Scene { name = name }, LoadSceneMode.Single ); }
 	}
 }
 

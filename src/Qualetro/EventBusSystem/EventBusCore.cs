@@ -13,6 +13,13 @@ namespace Qualetro.EventBusSystem
 	{
 		private static Dictionary<Type, List<OnEventWithParamWrapper>> handlers = new Dictionary<Type, List<OnEventWithParamWrapper>>();
 
+		// Handlers last for one scene: a scene load drops them, and the new scene's objects subscribe
+		// again from their Init, as GameManager does for the FlurryControl that the splash started.
+		static EventBus()
+		{
+			UnityEngine.SceneManagement.SceneManager.sceneLoaded += (_scene, _mode) => handlers.Clear();
+		}
+
 		public static void Subscribe<T>(Action<T> _handler)
 		{
 			OnEventWrapper wrapper = (object _type) => _handler((T)_type);
