@@ -23,5 +23,15 @@ public sealed class Player : IDisposable
 		return output + log.Result;
 	}
 
+	// Writes one saved value, as a day passing or a device change would leave it.
+	public void Save(string key, object value)
+	{
+		string file = Path.Combine(save, "playerprefs.txt");
+		var lines = new System.Collections.Generic.List<string>(File.ReadAllLines(file));
+		lines.RemoveAll(l => l.StartsWith(key + "\t"));
+		lines.Add(key + "\t" + value);
+		File.WriteAllLines(file, lines);
+	}
+
 	public void Dispose() { if (Directory.Exists(save)) Directory.Delete(save, true); }
 }
