@@ -67,7 +67,7 @@ public class Commands
 				output.WriteLine( "  " + Short( l.transform ) + ": " + l.text );
 			// Images with no widget of their own here (locks, stars, marks): the art the user sees.
 			var marks = g.GetComponentsInChildren<Transform>().Where( t => t.childCount == 0 && t.gameObject.GetComponents<Component>().Length == 1 && Shown( t ) );
-			output.WriteLine( "  shown: " + string.Join( " ", marks.Select( Short ) ) );
+			if( marks.Any() ) output.WriteLine( "  shown: " + string.Join( " ", marks.Select( Short ) ) );
 		}
 		if( GameController.instance != null && GameController.instance.gameObject.activeInHierarchy && GameController.GameBoard != null && open.Count == 0 )
 		{
