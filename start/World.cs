@@ -124,9 +124,14 @@ public static class World
 		tweenRoot.AddComponent<TweenAlpha>().duration = 0.3f;
 		var clear = tweenRoot.AddComponent<TweenAlpha>();
 		clear.duration = 0.3f; clear.delay = 0.5f;
+		// The reward icons fly in and out with two moves and two scales each, in a group of their own:
+		// the popup's opening tweens are only those on its root and direct children.
 		foreach( var p in new PopupBase[] { PopupOf<PanelAttendance>( list ), PopupOf<PanelHintStageReward>( list ) } )
 			foreach( GameObject reward in (List<GameObject>)SceneBuilder.Get( p, "rewardList" ) )
 			{
+				var group = p.transform.Find( "rewards" ) ?? new GameObject( "rewards" ).transform;
+				group.SetParent( p.transform );
+				reward.transform.SetParent( group );
 				reward.AddComponent<TweenPosition>().duration = 0.5f; reward.AddComponent<TweenPosition>().duration = 0.5f;
 				reward.AddComponent<TweenScale>(); reward.AddComponent<TweenScale>();
 			}
@@ -150,7 +155,13 @@ public static class World
 		var langs = (List<LanguageButton>)SceneBuilder.Get( PopupOf<PanelLanguage>( list ), "btnLanguageList" );
 		for( int i = 0; i < langs.Count; i++ ) { SceneBuilder.Set( langs[i], "language", codes[i] ); langs[i].name = codes[i]; }
 
-		foreach( var act in root.GetComponentsInChildren<HintStageEnterAct>( true ) ) act.gameObject.AddComponent<TweenScale>().duration = 0.5f;
+		// The reward stage's entry act tweens its own art, below it (not the popup's opening tweens).
+		foreach( var act in root.GetComponentsInChildren<HintStageEnterAct>( true ) )
+		{
+			var art = new GameObject( "art" );
+			art.transform.SetParent( act.transform );
+			art.AddComponent<TweenScale>().duration = 0.5f;
+		}
 
 		root.SetActive( true );
 	}
