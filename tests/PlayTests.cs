@@ -32,4 +32,21 @@ public class PlayTests
 		Assert.Contains("buttons: btnCancel btnShop on", o);
 		Assert.DoesNotContain("lblHintNum: -", o);
 	}
+
+	[Fact]
+	public void ClearingAllOfLevelOneOpensLevelTwoRewardsItsHintStagesAndEndsWithTheAllClearPopup()
+	{
+		using var player = new Player();
+		var solutions = new[] { "2 -1,0 5", "7 1,0 3", "3 1,10 -1,0 4", "2 -2,8 -1,6 1,0 5", "2 -1,5 -2,10 1,0 3", "2 2,3 1,6 -2,0 5" };
+		var closeTheChain = new[] { "press btnClose", "press btnClose", "press btnClose", "press btnClose", "press btnClose", "press btnNo", "press btnClose" };
+		string o = player.Play(StageOne.Concat(solutions.SelectMany(s => s.Split(',').Select(m => "drag " + m).Concat(closeTheChain).Append("press btnNext")))
+			.Concat(new[] { "back", "press btnStages", "back" }).ToArray());
+		Assert.Contains("popups: levelUp\n  PanelLevelup/lblDesc: Advanced", o);
+		int hints = int.Parse(System.Text.RegularExpressions.Regex.Match(o, "PanelAttendance/lblHintCount: \\+(\\d+)").Groups[1].Value);
+		Assert.Contains("btnHint/lblHintNum: " + (hints + 2) + "\n  gameController/lblBestMoves: -/4", o);
+		Assert.Contains("btnHint/lblHintNum: " + (hints + 2 + 3) + "\n  gameController/lblBestMoves: -/5", o);
+		Assert.Contains("popups: StageAllClear\n  PanelStageAllClear/lblLevel: Beginner\n  PanelStageAllClear/lblStage: 6 / 6", o);
+		Assert.Contains("gameController/lblLevel: Advanced\n  gameController/lblStage: 1", o);
+		Assert.Contains("selectButtons0/lblStage: 6/6\n  selectButtons1/lblStage: 0/6", o);
+	}
 }
