@@ -11,8 +11,8 @@ public static class World
 {
 	public const float Frame = 1f / 30f;
 
-	// The program's start, once per process (the game's statics live as long as it): the splash runs until it loads the lobby, then the lobby is built and
-	// GameManager.Start opens the title.
+	// The program's start, once per process (the game's statics live as long as it): the splash
+	// runs until it loads the lobby, then the lobby is built and GameManager.Start opens the title.
 	public static void Boot()
 	{
 		Engine.Reset();

@@ -31,11 +31,12 @@ public class BesideTests
 		string o = player.Play(Then(new[] { "press btnPlayerSelect", "press btnLock", "press btnClose", "press btnClose", "press btnPlay",
 			"press selectButtons0/btn", "press StageButton0/btnSelect" }
 			.Concat(Enumerable.Repeat(ClearStageOne.Append("press btnReplay"), 3).SelectMany(c => c))
-			.Concat(new[] { "press btnPause", "press btnStages", "back", "back", "press btnPlayerSelect", "press playerSelectButtons1/btnUnlock" }).ToArray()));
+			.Concat(new[] { "press btnPause", "press btnStages", "back", "back", "press btnPlayerSelect", "press playerSelectButtons1/btnUnlock", "press btnClose" }).ToArray()));
 		Assert.Contains("PanelLockPlayerInfo/lblCondition: Play 3 stages\n  PanelLockPlayerInfo/lblConditionState: (0 / 3)", o);
 		Assert.Contains("popups: playerReward\n  PanelPlayerReward/lblCondition: Play 3 stages", o);
 		Assert.Contains("PanelPlayerSelect/lblNum: 2 / 8\n  shown: playerSelectButtons2/selectMark", o);
 		Assert.Contains("shown: playerSelectButtons1/selectMark", After(o, "> press playerSelectButtons1/btnUnlock"));
+		Assert.Contains("PanelPlayerSelect/lblNum: 2 / 8\n  shown: playerSelectButtons1/selectMark", player.Play("press btnPlayerSelect"));
 	}
 
 	[Fact]
