@@ -394,15 +394,17 @@ namespace UnityEngine
 
 		internal static object Call( object target, string method )
 		{
-			var m = Find( target.GetType(), method, 0 );
-			try { return m?.Invoke( target, null ); }
-			catch( TargetInvocationException e ) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture( e.InnerException ).Throw(); return null; }
+			return Invoke( Find( target.GetType(), method, 0 ), target, null );
 		}
 		public static object CallByName( object target, string method, object arg )
 		{
 			var m = Find( target.GetType(), method, 1 ) ?? Find( target.GetType(), method, 0 );
-			if( m == null ) return null;
-			try { return m.Invoke( target, m.GetParameters().Length == 1 ? new[] { arg } : null ); }
+			return Invoke( m, target, m?.GetParameters().Length == 1 ? new[] { arg } : null );
+		}
+		// Calls m if there is one, and lets the callee's own exception through, not reflection's wrapper.
+		private static object Invoke( MethodInfo m, object target, object[] args )
+		{
+			try { return m?.Invoke( target, args ); }
 			catch( TargetInvocationException e ) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture( e.InnerException ).Throw(); return null; }
 		}
 		private static MethodInfo Find( Type t, string method, int args )
