@@ -36,16 +36,17 @@ public class Commands
 
 	// The objects the user sees: the top open popup, else the current screen.
 	private static PopupControl Popups { get { return (PopupControl)SceneBuilder.Get( GameManager.instance, "popupControl" ); } }
+	private static List<Qualetro.PopupType> OpenPopups { get { return (List<Qualetro.PopupType>)SceneBuilder.Get( Popups, "_openPopups" ); } }
+	private static Component CurScene { get { return (Component)SceneBuilder.Get( SceneBuilder.Get( GameManager.instance, "sceneChanger" ), "curScene" ); } }
 	private static IEnumerable<GameObject> Visible()
 	{
-		var open = (List<Qualetro.PopupType>)SceneBuilder.Get( Popups, "_openPopups" );
 		var popups = (List<PopupBase>)SceneBuilder.Get( Popups, "popups" );
-		var shown = open.Select( p => popups[(int)p].gameObject ).Where( g => g.activeInHierarchy ).ToList();
+		var shown = OpenPopups.Select( p => popups[(int)p].gameObject ).Where( g => g.activeInHierarchy ).ToList();
 		if( shown.Count > 0 ) return new[] { shown.Last() };
-		return new[] { ( (Component)SceneBuilder.Get( SceneBuilder.Get( GameManager.instance, "sceneChanger" ), "curScene" ) )?.gameObject }.Where( g => g != null );
+		return new[] { CurScene?.gameObject }.Where( g => g != null );
 	}
 	private static string Short( Transform t ) { return t.parent == null ? t.name : t.parent.name + "/" + t.name; }
-	private static string PathOf( Transform t, Transform top ) { return t == top || t.parent == null ? t.name : PathOf( t.parent, top ) + "/" + t.name; }
+	private static string PathOf( Transform t ) { return t.parent == null ? t.name : PathOf( t.parent ) + "/" + t.name; }
 	// Shown: active and on the screen, not on a page scrolled aside.
 	private static bool Shown( Component c ) { return c.gameObject.activeInHierarchy && Mathf.Abs( Camera.main.WorldToScreenPoint( c.transform.position ).x - Screen.width / 2f ) < Screen.width; }
 	// What takes a tap: NGUI buttons, and the toggles that take NGUI's OnClick message themselves.
@@ -57,9 +58,8 @@ public class Commands
 
 	public void Show()
 	{
-		var changer = SceneBuilder.Get( GameManager.instance, "sceneChanger" );
-		output.WriteLine( "screen: " + ( (Component)SceneBuilder.Get( changer, "curScene" ) )?.name );
-		var open = (List<Qualetro.PopupType>)SceneBuilder.Get( Popups, "_openPopups" );
+		output.WriteLine( "screen: " + CurScene?.name );
+		var open = OpenPopups;
 		if( open.Count > 0 ) output.WriteLine( "popups: " + string.Join( ", ", open ) );
 		foreach( var g in Visible() )
 		{
@@ -119,7 +119,8 @@ public class Commands
 	private void Press( string name )
 	{
 		if( Popups.IsBlocked() ) { output.WriteLine( "input is blocked" ); return; }
-		var b = Buttons().FirstOrDefault( x => x.name == name ) ?? Buttons().FirstOrDefault( x => PathOf( x.transform, null ).EndsWith( name ) );
+		var buttons = Buttons();
+		var b = buttons.FirstOrDefault( x => x.name == name ) ?? buttons.FirstOrDefault( x => PathOf( x.transform ).EndsWith( name ) );
 		if( b == null ) { output.WriteLine( "no button " + name + " shows" ); return; }
 		if( b is UIButton u ) u.Press(); else b.SendMessage( "OnClick" );
 		Engine.Run( 2f, World.Frame );
