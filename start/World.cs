@@ -24,8 +24,7 @@ public static class World
 		var b = new SceneBuilder();
 		var splash = new GameObject( "PP_Splash" );
 		splash.SetActive( false );
-		new GameObject( "Camera" ).transform.SetParent( splash.transform );
-		splash.transform.Find( "Camera" ).gameObject.AddComponent<Camera>();
+		Child( "Camera", splash ).AddComponent<Camera>();
 		( (UILocalize)SceneBuilder.Get( b.Build<SceneSplash>( "SceneSplash", splash.transform ), "loadingText" ) ).key = "PS_UI_0001";
 		SceneManager.loaded = null;
 		splash.SetActive( true );
@@ -57,39 +56,27 @@ public static class World
 		root.SetActive( false );
 		var prefabs = new GameObject( "Prefabs" );
 		prefabs.SetActive( false );
-		new GameObject( "Camera" ).transform.SetParent( root.transform );
-		root.transform.Find( "Camera" ).gameObject.AddComponent<Camera>();
-
-		// Art the scene would reference: block prefabs per theme, the players' block, hint ghosts.
-		var themes = new List<object>();
-		var themeType = typeof( BlockThemeInfos ).GetNestedType( "ThemeInfo", System.Reflection.BindingFlags.NonPublic );
-		foreach( BlockTheme theme in new[] { BlockTheme.theme_001, BlockTheme.theme_002, BlockTheme.theme_003 } )
-			themes.Add( SceneBuilder.New( themeType, ( "themeType", theme ), ( "h2", Block( theme + "_h2", prefabs ) ),
-				( "h3", Block( theme + "_h3", prefabs ) ), ( "v2", Block( theme + "_v2", prefabs ) ), ( "v3", Block( theme + "_v3", prefabs ) ) ) );
-		Resources.assets["Sushi/"] = Block( "Sushi", prefabs );
+		Child( "Camera", root ).AddComponent<Camera>();
 
 		var gm = b.Build<GameManager>( "GameManager", root.transform );
 		SceneBuilder.Set( gm, "starCountForLevelup", new List<int> { 10, 25, 40, 55 } );
 
-		var themeInfos = (BlockThemeInfos)SceneBuilder.Get( gm, "blockThemeInfos" );
-		var themeList = (System.Collections.IList)Activator.CreateInstance( typeof( List<> ).MakeGenericType( themeType ) );
-		foreach( var t in themes ) themeList.Add( t );
-		SceneBuilder.Set( themeInfos, "themeInfoList", themeList );
+		// Art the scene would reference: block prefabs per theme, the players' block, hint ghosts.
+		SceneBuilder.SetList( SceneBuilder.Get( gm, "blockThemeInfos" ), "themeInfoList",
+			new[] { BlockTheme.theme_001, BlockTheme.theme_002, BlockTheme.theme_003 }.Select( theme => new (string, object)[] { ( "themeType", theme ),
+				( "h2", Block( theme + "_h2", prefabs ) ), ( "h3", Block( theme + "_h3", prefabs ) ), ( "v2", Block( theme + "_v2", prefabs ) ), ( "v3", Block( theme + "_v3", prefabs ) ) } ) );
+		Resources.assets["Sushi/"] = Block( "Sushi", prefabs );
 
-		var players = (PlayerInfos)SceneBuilder.Get( gm, "playerInfos" );
-		var playerType = typeof( PlayerInfos ).GetNestedType( "PlayerFixableInfo", System.Reflection.BindingFlags.NonPublic );
-		var playerList = (System.Collections.IList)Activator.CreateInstance( typeof( List<> ).MakeGenericType( playerType ) );
+		var players = SceneBuilder.Get( gm, "playerInfos" );
 		var gets = new (PlayerGetType, int)[] { ( PlayerGetType.none, 0 ), ( PlayerGetType.playGames, 3 ), ( PlayerGetType.stars, 10 ),
 			( PlayerGetType.openLevel, 2 ), ( PlayerGetType.pushTimes, 30 ), ( PlayerGetType.playDays, 2 ), ( PlayerGetType.hintUseTimes, 2 ),
 			( PlayerGetType.myPlayerNum, 4 ) };
-		for( int i = 0; i < gets.Length; i++ )
-			playerList.Add( SceneBuilder.New( playerType, ( "sprite", new Sprite { name = "Sushi_" + ( i + 1 ) } ),
-				( "getType", gets[i].Item1 ), ( "getValue", gets[i].Item2 ), ( "title", "Sushi " + ( i + 1 ) ) ) );
-		SceneBuilder.Set( players, "playerFixableInfos", playerList );
+		SceneBuilder.SetList( players, "playerFixableInfos", gets.Select( ( get, i ) => new (string, object)[] { ( "sprite", new Sprite { name = "Sushi_" + ( i + 1 ) } ),
+			( "getType", get.Item1 ), ( "getValue", get.Item2 ), ( "title", "Sushi " + ( i + 1 ) ) } ) );
 		SceneBuilder.Set( players, "randomSprite", new Sprite { name = "Random" } );
 
 		var pool = (GameBlockPool)SceneBuilder.Get( gm, "gameBlockPool" );
-				foreach( var hint in new[] { "hintBlockPrefab_2", "hintBlockPrefab_3" } )
+		foreach( var hint in new[] { "hintBlockPrefab_2", "hintBlockPrefab_3" } )
 			( (GameObject)SceneBuilder.Get( pool, hint ) ).AddComponent<SpriteRenderer>().sprite = new Sprite { name = hint };
 
 		// The screens, in SceneType order, and the popups, in PopupType order.
@@ -129,9 +116,7 @@ public static class World
 		foreach( var p in new PopupBase[] { PopupOf<PanelAttendance>( list ), PopupOf<PanelHintStageReward>( list ) } )
 			foreach( GameObject reward in (List<GameObject>)SceneBuilder.Get( p, "rewardList" ) )
 			{
-				var group = p.transform.Find( "rewards" ) ?? new GameObject( "rewards" ).transform;
-				group.SetParent( p.transform );
-				reward.transform.SetParent( group );
+				reward.transform.SetParent( p.transform.Find( "rewards" ) ?? Child( "rewards", p.gameObject ).transform );
 				reward.AddComponent<TweenPosition>().duration = 0.5f; reward.AddComponent<TweenPosition>().duration = 0.5f;
 				reward.AddComponent<TweenScale>(); reward.AddComponent<TweenScale>();
 			}
@@ -156,12 +141,7 @@ public static class World
 		for( int i = 0; i < langs.Count; i++ ) { SceneBuilder.Set( langs[i], "language", codes[i] ); langs[i].name = codes[i]; }
 
 		// The reward stage's entry act tweens its own art, below it (not the popup's opening tweens).
-		foreach( var act in root.GetComponentsInChildren<HintStageEnterAct>( true ) )
-		{
-			var art = new GameObject( "art" );
-			art.transform.SetParent( act.transform );
-			art.AddComponent<TweenScale>().duration = 0.5f;
-		}
+		foreach( var act in root.GetComponentsInChildren<HintStageEnterAct>( true ) ) Child( "art", act.gameObject ).AddComponent<TweenScale>().duration = 0.5f;
 
 		root.SetActive( true );
 	}
@@ -177,13 +157,18 @@ public static class World
 	// A block prefab: its movement, its sprite and the body renderer on the child "_".
 	private static GameObject Block( string name, GameObject parent )
 	{
-		var go = new GameObject( name );
-		go.transform.SetParent( parent.transform );
+		var go = Child( name, parent );
 		go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
 		go.AddComponent<BlockMovement>();
-		var body = new GameObject( "_" );
-		body.transform.SetParent( go.transform );
-		body.AddComponent<SpriteRenderer>();
+		Child( "_", go ).AddComponent<SpriteRenderer>();
+		return go;
+	}
+
+	// A new object under parent; components added after this wake with the parent, as in a scene.
+	private static GameObject Child( string name, GameObject parent )
+	{
+		var go = new GameObject( name );
+		go.transform.SetParent( parent.transform );
 		return go;
 	}
 }

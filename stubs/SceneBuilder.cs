@@ -2,6 +2,7 @@
 // No scene ships; the start names the components, and each [SerializeField] or public field that
 // holds a component or a GameObject gets a child object of that name, or the one shared object of
 // a type listed in shared. Lists get the number of entries that sizes gives for "Type.field".
+// Set, Get and SetList reach the fields the start fills by hand.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,8 +76,16 @@ namespace UnityEngine
 			}
 			throw new MissingFieldException( target.GetType().Name, field );
 		}
-		// A new object of a serialized data class, public or nested private, with the given fields.
-		public static object New( Type type, params (string field, object value)[] fields )
+		// Fills a list field of a serialized data class (public or nested private): one new entry per
+		// item, each with the given fields.
+		public static void SetList( object target, string field, IEnumerable<(string field, object value)[]> items )
+		{
+			var f = Field( target, field );
+			var list = (IList)Activator.CreateInstance( f.FieldType );
+			foreach( var fields in items ) list.Add( New( f.FieldType.GetGenericArguments()[0], fields ) );
+			f.SetValue( target, list );
+		}
+		private static object New( Type type, (string field, object value)[] fields )
 		{
 			var o = Activator.CreateInstance( type, true );
 			foreach( var f in fields ) Set( o, f.field, f.value );
