@@ -5,7 +5,6 @@ using Xunit;
 
 public class BesideTests
 {
-	static string[] Then(params string[] commands) { return Player.PastAttendance.Concat(commands).ToArray(); }
 	static string After(string o, string command) { return o.Substring(o.LastIndexOf(command)); }
 	static readonly string[] ClearStageOne = { "drag 2 -1", "drag 0 5", "press btnOK", "press btnNo" };
 
@@ -13,12 +12,12 @@ public class BesideTests
 	public void AttendanceRewardsOncePerDayAndANextDayStartsTheStreak()
 	{
 		using var player = new Player();
-		Assert.Contains("popups: attendance", player.Play(Player.PastAttendance));
+		Assert.Contains("popups: attendance", player.Play(Player.AfterAttendance()));
 		Assert.DoesNotContain("popups: attendance", player.Play("show"));
 		var yesterday = DateTime.Now.AddDays(-1);
 		player.Save("User.RunTimeYear", yesterday.Year);
 		player.Save("User.RunTimeDay", yesterday.DayOfYear);
-		string o = player.Play(Then("press btnPlayerSelect", "scroll 2", "press playerSelectButtons0/btnLock"));
+		string o = player.Play(Player.AfterAttendance("press btnPlayerSelect", "scroll 2", "press playerSelectButtons0/btnLock"));
 		Assert.Contains("popups: attendance", o);
 		Assert.Matches("PanelAttendance/lblHintCount: \\+[1-9]", o);
 		Assert.Contains("PanelLockPlayerInfo/lblCondition: Play 2 days\n  PanelLockPlayerInfo/lblConditionState: (1 / 2)", o);
@@ -28,10 +27,10 @@ public class BesideTests
 	public void ALockedPlayerShowsItsNeedAndIsWonByPlayingThreeStages()
 	{
 		using var player = new Player();
-		string o = player.Play(Then(new[] { "press btnPlayerSelect", "press btnLock", "press btnClose", "press btnClose", "press btnPlay",
+		string o = player.Play(Player.AfterAttendance(new[] { "press btnPlayerSelect", "press btnLock", "press btnClose", "press btnClose", "press btnPlay",
 			"press selectButtons0/btn", "press StageButton0/btnSelect" }
 			.Concat(Enumerable.Repeat(ClearStageOne.Append("press btnReplay"), 3).SelectMany(c => c))
-			.Concat(new[] { "press btnPause", "press btnStages", "back", "back", "press btnPlayerSelect", "press playerSelectButtons1/btnUnlock", "press btnClose" }).ToArray()));
+			.Concat(new[] { "press btnPause", "press btnStages", "back", "back", "press btnPlayerSelect", "press playerSelectButtons1/btnUnlock", "press btnClose" })));
 		Assert.Contains("PanelLockPlayerInfo/lblCondition: Play 3 stages\n  PanelLockPlayerInfo/lblConditionState: (0 / 3)", o);
 		Assert.Contains("popups: playerReward\n  PanelPlayerReward/lblCondition: Play 3 stages", o);
 		Assert.Contains("PanelPlayerSelect/lblNum: 2 / 8\n  shown: playerSelectButtons2/selectMark", o);
@@ -58,7 +57,7 @@ public class BesideTests
 	public void LanguageAndMusicChosenInTheOptionsRelabelTheScreensAndAreKeptAfterARestart()
 	{
 		using var player = new Player();
-		string o = player.Play(Then("press btnOption", "press toggleBgm", "press btnCredit", "press btnClose", "press btnLanguage", "press ko/btnLanguage",
+		string o = player.Play(Player.AfterAttendance("press btnOption", "press toggleBgm", "press btnCredit", "press btnClose", "press btnLanguage", "press ko/btnLanguage",
 			"press btnClose", "press btnPrev", "press btnPlay", "press selectButtons0/btn"));
 		Assert.Contains("popups: credit", o);
 		Assert.Contains("shown: toggleBgm/imgOff toggleSfx/imgOn\nmusic: Pizz Menu BASIC LOOP (muted)", o);
@@ -74,9 +73,8 @@ public class BesideTests
 	public void SignInAchievementsAndAnalyticsGoToTheStandIns()
 	{
 		using var player = new Player();
-		string o = player.Play(Then(new[] { "press btnPlay", "press selectButtons0/btn", "press StageButton0/btnSelect" }
-			.Concat(Enumerable.Repeat(ClearStageOne.Append("press btnReplay"), 10).SelectMany(c => c)).Append("press btnPause").Append("press btnStages")
-			.Append("back").Append("back").Append("press btnLeaderboard").ToArray()));
+		string o = player.Play(Player.AtStageOne(Enumerable.Repeat(ClearStageOne.Append("press btnReplay"), 10).SelectMany(c => c)
+			.Concat(new[] { "press btnPause", "press btnStages", "back", "back", "press btnLeaderboard" })));
 		Assert.Contains("Social.localUser.Authenticate", o);
 		Assert.Equal(11, Regex.Matches(o, "Flurry.LogEvent PLAY_GAME \\[level, beginner\\],\\[stage, 1\\]\n").Count); // stage 1 and ten replays, each once
 		Assert.Contains("ReportProgress ACHIEVEMENT_PLAY_GAMES_10", o);
@@ -87,7 +85,7 @@ public class BesideTests
 	public void ClearedStagesStarsAndHintsSurviveARestart()
 	{
 		using var player = new Player();
-		string first = player.Play(Then("press btnPlay", "press selectButtons0/btn", "press StageButton0/btnSelect", "drag 2 -1", "drag 0 5"));
+		string first = player.Play(Player.AtStageOne("drag 2 -1", "drag 0 5"));
 		string hints = Regex.Match(first, "btnHint/lblHintNum: (\\d+)").Groups[1].Value;
 		string o = player.Play("press btnPlay", "press selectButtons0/btn", "press StageButton1/btnSelect");
 		Assert.DoesNotContain("popups: attendance", o);

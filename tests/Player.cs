@@ -1,13 +1,20 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Collections.Generic;
 
 // Runs the start as a user would, in its own process with its own save folder, typing the given
 // commands; returns what it printed, the engine's log after it.
 public sealed class Player : IDisposable
 {
 	public readonly string save = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-	public static readonly string[] PastAttendance = { "press btnOK", "press btnClose" };
+	// The commands past the first run's attendance popup, then the given ones; or into stage 1.
+	public static string[] AfterAttendance(params IEnumerable<string> commands) { return new[] { "press btnOK", "press btnClose" }.Concat(commands).ToArray(); }
+	public static string[] AtStageOne(params IEnumerable<string> commands)
+	{
+		return AfterAttendance(new[] { "press btnPlay", "press selectButtons0/btn", "press StageButton0/btnSelect" }.Concat(commands));
+	}
 
 	public string Play(params string[] commands)
 	{

@@ -7,8 +7,8 @@ public class ScreenTests
 	public void TitleToALockedLevelToStageOneAndBackToTheExitPopup()
 	{
 		using var player = new Player();
-		string o = player.Play(Player.PastAttendance.Concat(new[] { "press btnPlay", "press selectButtons1/btn", "press btnClose",
-			"press selectButtons0/btn", "press StageButton0/btnSelect", "back", "press btnStages", "back", "back", "back", "press btnYes" }).ToArray());
+		string o = player.Play(Player.AfterAttendance("press btnPlay", "press selectButtons1/btn", "press btnClose",
+			"press selectButtons0/btn", "press StageButton0/btnSelect", "back", "press btnStages", "back", "back", "back", "press btnYes"));
 		Assert.Contains("AudioController.PlayMusic Pizz Menu BASIC LOOP", o);
 		Assert.Contains("screen: SceneSelectLevel", o);
 		Assert.Contains("PanelLockLevelInfo/lblCondition: 10 stars", o);
