@@ -29,10 +29,7 @@ public static class World
 		SceneManager.loaded = null;
 		splash.SetActive( true );
 		for( int i = 0; i < 300 && SceneManager.loaded != "PP_Lobby"; i++ ) Engine.Step( Frame );
-		// Loading a scene ends every object of the one before, but those kept by DontDestroyOnLoad.
-		foreach( var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where( t => t.parent == null && !t.gameObject.keptOnLoad ) ) UnityEngine.Object.Destroy( t.gameObject );
-		BuildLobby();
-		SceneManager.SceneLoaded( "PP_Lobby" );
+		SceneManager.Load( "PP_Lobby", BuildLobby );
 		Engine.Run( 3f, Frame );
 	}
 

@@ -62,7 +62,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		private bool active = true;
 		public string tag = "Untagged";
-		public bool keptOnLoad; // DontDestroyOnLoad: the next scene's load leaves it
+		internal bool keptOnLoad; // DontDestroyOnLoad: the next scene's load leaves it
 		public int layer;
 		public Transform transform { get; private set; }
 
@@ -661,8 +661,14 @@ namespace UnityEngine.SceneManagement
 		public static string loaded;
 		public static event System.Action<Scene, LoadSceneMode> sceneLoaded;
 		public static void LoadScene( string name ) { Debug.Log( "SceneManager.LoadScene " + name ); loaded = name; }
-		// The start calls this once it has made the loaded scene's objects, before their Start.
-		public static void SceneLoaded( string name ) { sceneLoaded?.Invoke( new Scene { name = name }, LoadSceneMode.Single ); }
+		// The start's part of a load: every object of the scene before ends but those kept by
+		// DontDestroyOnLoad, build makes the new scene's objects, and sceneLoaded runs before their Start.
+		public static void Load( string name, System.Action build )
+		{
+			foreach( var g in GameObject.all.Where( g => g.transform.parent == null && !g.keptOnLoad && g.activeSelf ).ToList() ) Object.Destroy( g );
+			build();
+			sceneLoaded?.Invoke( new Scene { name = name }, LoadSceneMode.Single );
+		}
 	}
 }
 
