@@ -86,8 +86,13 @@ public static class World
 			scenes.Add( s );
 		}
 		SceneBuilder.Set( changer, "scenes", scenes );
-		// The board's controls are the game screen's.
-		( (Component)SceneBuilder.Get( gm, "gameController" ) ).transform.SetParent( ( (GameObject)SceneBuilder.Get( scenes[(int)SceneType.Game], "uiRoot" ) ).transform );
+		// The board's controls are the game screen's. The solving indicator and the board's cover are
+		// off until a hint or a clear turns them on; the hint arrow waits off the board, as ClearStage leaves it.
+		var controller = (GameController)SceneBuilder.Get( gm, "gameController" );
+		controller.transform.SetParent( ( (GameObject)SceneBuilder.Get( scenes[(int)SceneType.Game], "uiRoot" ) ).transform );
+		controller.Solvingobj.SetActive( false );
+		( (GameObject)SceneBuilder.Get( controller, "transObj" ) ).SetActive( false );
+		controller.HintArrow.transform.position = new Vector3( 500, 500, 1 );
 		var stageItem = b.Build<StageScrollViewItem>( "StageScrollViewItem", prefabs.transform );
 		for( int i = 0; i < 5; i++ ) b.Build<StageButton>( "StageButton" + i, stageItem.transform );
 		foreach( var v in root.GetComponentsInChildren<StageScrollView>( true ) ) SceneBuilder.Set( v, "itemPrefab", stageItem );

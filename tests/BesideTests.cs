@@ -92,6 +92,7 @@ public class BesideTests
 		Assert.Contains("SceneSelectStage/lblClearStage: 1/6\n  SceneSelectStage/lblStar: 3 / 18", o);
 		Assert.Contains("shown: StageButton0/stars0 StageButton0/stars1 StageButton0/stars2 StageButton0/clearObj StageButton2/lockObj", o);
 		Assert.Contains("gameController/lblStage: 2", o);
+		Assert.DoesNotMatch("gameController/(transObj|Solvingobj|HintArrow)", o);
 		Assert.Contains("btnHint/lblHintNum: " + hints + "\n", o);
 	}
 }
