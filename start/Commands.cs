@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class Commands
 {
-	public const string Help = "commands: show | press <button> | scroll <page> | drag <block> <cells> | back | step <frames> | wait <seconds> | quit";
+	public const string Help = "commands: show | press <button> | scroll <page> | drag <block> <cells> | away | back | step <frames> | wait <seconds> | quit";
 	private readonly TextWriter output;
 	public bool quit;
 
@@ -25,6 +25,7 @@ public class Commands
 			case "press": Press( w.Length > 1 ? w[1] : "" ); break;
 			case "scroll": Scroll( int.Parse( w[1] ) ); break;
 			case "drag": Drag( int.Parse( w[1] ), int.Parse( w[2] ) ); break;
+			case "away": Engine.ApplicationPause( true ); Engine.ApplicationPause( false ); Engine.Run( 2f, World.Frame ); Show(); break;
 			case "back": Input.PressKey( KeyCode.Escape ); Engine.Run( 1f, World.Frame ); Show(); break;
 			case "step": for( int i = int.Parse( w[1] ); i > 0; i-- ) Engine.Step( World.Frame ); break;
 			case "wait": Engine.Run( float.Parse( w[1], System.Globalization.CultureInfo.InvariantCulture ), World.Frame ); break;
@@ -134,7 +135,8 @@ public class Commands
 		Show();
 	}
 
-	// Drags block i by the given cells (right or down when positive), touch by touch as EasyTouch would.
+	// Drags block i by the given cells (right or down when positive), touch by touch as EasyTouch would:
+	// the drag starts once the finger has moved, and at release the drag ends before the touch.
 	private void Drag( int i, int cells )
 	{
 		var go = GameController.gameObjs[i];
@@ -146,7 +148,15 @@ public class Commands
 		var z = Vector3.Lerp( a, Camera.main.WorldToScreenPoint( GameController.GetBlockPosition( to ) ), 1f - 0.25f / Mathf.Abs( cells ) );
 		EasyTouch.TouchStart( go, a );
 		Engine.Step( World.Frame );
-		for( int k = 1; k <= 10; k++ ) { EasyTouch.TouchDown( go, Vector3.Lerp( a, z, k / 10f ) ); Engine.Step( World.Frame ); }
+		for( int k = 1; k <= 10; k++ )
+		{
+			EasyTouch.TouchDown( go, Vector3.Lerp( a, z, k / 10f ) );
+			if( k == 1 ) EasyTouch.DragStart( go, Input.mousePosition );
+			Engine.Step( World.Frame );
+		}
+		// The finger rests on its last point before it is lifted, so the drag's force comes out near zero.
+		for( int k = 0; k < 6; k++ ) { EasyTouch.TouchDown( go, z ); Engine.Step( World.Frame ); }
+		EasyTouch.DragEnd( go, z );
 		EasyTouch.TouchUp( go, z );
 		Engine.Run( 2f, World.Frame );
 		Show();

@@ -381,6 +381,12 @@ namespace UnityEngine
 		{
 			for( float t = 0; t < seconds; t += dt ) Step( dt );
 		}
+		// The app sent to the background (true) or back into it (false): each active MonoBehaviour hears it.
+		public static void ApplicationPause( bool pause )
+		{
+			foreach( var b in live.ToArray() )
+				if( b is MonoBehaviour && b.isEnabledNow ) Invoke( Find( b.GetType(), "OnApplicationPause", 1 ), b, new object[] { pause } );
+		}
 		internal static void After( float delay, Action a ) { timers.Add( new KeyValuePair<float, Action>( Time.time + delay, a ) ); }
 
 		// Resets the whole world, as a fresh start of the program would.

@@ -15,6 +15,7 @@ public class PlayTests
 		Assert.Contains("PanelClear/lblResult: Great\n  PanelClear/lblMove: Moves: 6", o);
 		Assert.Contains("gameController/lblBestMoves: 2/2", o);
 		Assert.Contains("gameController/lblStage: 2", o);
+		Assert.Contains("[log] StopDrag - 7", o); // outside hint mode a drag ends through BlockMovement's drag path
 	}
 
 	[Fact]

@@ -18,4 +18,13 @@ public class ScreenTests
 		Assert.Contains("popups: exitGame", o);
 		Assert.Contains("(the game quit)", o);
 	}
+
+	[Fact]
+	public void LeavingTheAppMidStagePausesItButNotOnTheClearPopup()
+	{
+		using var player = new Player();
+		string o = player.Play(Player.AtStageOne("away", "press btnResume", "drag 2 -1", "drag 0 5", "away"));
+		Assert.Contains("> away\nscreen: SceneGame\npopups: pause\n", o);
+		Assert.Contains("> away\nscreen: SceneGame\npopups: clear\n", o);
+	}
 }
