@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using Xunit;
 
 public class PuzzleDataTests
@@ -19,6 +22,19 @@ public class PuzzleDataTests
 				Assert.Equal(table.GetMinMove(level, id), solution.MoveCount);
 			}
 			nextId = table.GetEndStageID(level) + 1;
+		}
+	}
+
+	[Fact]
+	public void EveryTextIsGivenInEachLanguageOfTheHeaderAndKeepsItsPlaceholder()
+	{
+		var lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "Localization.txt"));
+		int columns = lines[0].Split(',').Length;
+		foreach (var cells in lines.Skip(1).Select(l => l.Split(',')))
+		{
+			Assert.Equal(columns, cells.Length);
+			Assert.All(cells, c => Assert.NotEqual("", c));
+			Assert.All(cells.Skip(2), c => Assert.Equal(cells[1].Contains("{0}"), c.Contains("{0}")));
 		}
 	}
 }
