@@ -150,8 +150,9 @@ public class Commands
 		Engine.Step( World.Frame );
 		for( int k = 1; k <= 10; k++ )
 		{
-			EasyTouch.TouchDown( go, Vector3.Lerp( a, z, k / 10f ) );
-			if( k == 1 ) EasyTouch.DragStart( go, Input.mousePosition );
+			var p = Vector3.Lerp( a, z, k / 10f );
+			EasyTouch.TouchDown( go, p );
+			if( k == 1 ) EasyTouch.DragStart( go, p );
 			Engine.Step( World.Frame );
 		}
 		// The finger rests on its last point before it is lifted, so the drag's force comes out near zero.
