@@ -227,7 +227,7 @@ public class TouchChecker : SingletonMB<TouchChecker> {
 		if( null != touchTarget ) { return; }  
 		
 		// 콜백에 등록된 오브젝트 체크
-		if( !onTouchStart.ContainsKey(g.pickObject) ) 
+		if( null == g.pickObject || !onTouchStart.ContainsKey(g.pickObject) ) 
 		{ return; } 
 		
 		// The start position seeds touchPosOld, so the first Update sample measures movement from
@@ -244,7 +244,7 @@ public class TouchChecker : SingletonMB<TouchChecker> {
 		
 		
 		// 터치 타겟이 없다면
-		if( touchTarget != g.pickObject ) 
+		if( null == touchTarget || touchTarget != g.pickObject ) 
 		{ return; } 
 		
 		// Only the object chosen at touch start reaches here; the dictionary is indexed directly,
@@ -263,7 +263,7 @@ public class TouchChecker : SingletonMB<TouchChecker> {
 		
 		
 		// 타겟이 없다면 다음으로
-		if( touchTarget != g.pickObject ) 
+		if( null == touchTarget || touchTarget != g.pickObject ) 
 		{ return; } 
 		
 		// 콜백 실행
@@ -292,7 +292,7 @@ public class TouchChecker : SingletonMB<TouchChecker> {
 		if( null != dragTarget ) { return; }
 
 		// 타게이 없을시 다음으로
-		if( !onDragStart.ContainsKey(g.pickObject) ) 
+		if( null == g.pickObject || !onDragStart.ContainsKey(g.pickObject) ) 
 		{ return; } 
 		
 		// The drag target is tracked apart from the touch target, though both are usually the same
@@ -311,7 +311,7 @@ public class TouchChecker : SingletonMB<TouchChecker> {
 		if( this.IsTurnOff() ) { return ;  }
 		
 		// 드래그 타겟이 없을시 다음으로
-		if( dragTarget != g.pickObject ) 
+		if( null == dragTarget || dragTarget != g.pickObject ) 
 		{ return; } 
 		
 		// Drag End 에 등록돤 함수 호출

@@ -19,6 +19,17 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void ATouchAndDragWhereNoBlockIsPickedDoNothing()
+	{
+		new UnityEngine.GameObject("touchChecker").AddComponent<TouchChecker>();
+		EasyTouch.TouchStart(null, UnityEngine.Vector3.zero);
+		EasyTouch.TouchDown(null, UnityEngine.Vector3.zero);
+		EasyTouch.DragStart(null, UnityEngine.Vector3.zero);
+		EasyTouch.DragEnd(null, UnityEngine.Vector3.zero);
+		EasyTouch.TouchUp(null, UnityEngine.Vector3.zero);
+	}
+
+	[Fact]
 	public void AHintShowsTheSolversFirstMoveAndWithNoneLeftTheHintPopupOffersTheShop()
 	{
 		using var player = new Player();
