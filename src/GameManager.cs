@@ -597,7 +597,7 @@ public class GameManager : MonoBehaviour
   public string GetLevelString( Level _level )
   {
     string langID = string.Empty;
-    switch ( GlobalData.CurLevel )
+    switch ( _level )
     {
       case Level.beginner:
         langID = "PS_UI_0011";

@@ -14,8 +14,8 @@ using Qualetro.EventBusSystem;
 public class HeyzapControl : SingletonMB<HeyzapControl>
 {
     /// <summary>
-    /// Replaced by each ShowInterstitial that reaches the SDK, and run only when the interstitial
-    /// reports "hide".
+    /// Replaced by each ShowInterstitial that reaches the SDK, and run when the interstitial
+    /// reports "hide" or "failed".
     /// </summary>
     private System.Action onEndInterstitial = () =>
     {        
@@ -156,9 +156,8 @@ public class HeyzapControl : SingletonMB<HeyzapControl>
                else if (_adState.Equals("hide"))
                {
                    UnityEngine.Debug.Log("[mira] - EndInterstitial");
-                   // On "hide" the shared end hook runs before the per-call end action; "failed"
-                   // and "fetch_failed" run only the shared hook, so the stored end action is not
-                   // invoked for them.
+                   // On "hide" and "failed" the shared end hook runs before the per-call end
+                   // action; "fetch_failed" runs only the shared hook.
                    onHandleADEnd();
                    onEndInterstitial();
                }
@@ -167,6 +166,7 @@ public class HeyzapControl : SingletonMB<HeyzapControl>
                    UnityEngine.Debug.Log("[mira] - Interstitial Failed");
 
                    onHandleADEnd();
+                   onEndInterstitial();
                }
                else if (_adState.Equals("fetch_failed"))
                {

@@ -69,7 +69,7 @@ public class PanelTransition : PopupBase
             }
         }
         start.SetOnFinished(OnFinish_StartTween);
-        end.SetOnFinished(OnFinish_EndTween);
+        end.AddOnFinished(OnFinish_EndTween);
     }
 
     private void OnFinish_StartTween()

@@ -179,9 +179,9 @@ public abstract class PopupBase : MonoBehaviour
 		var transform = this.transform;
 		
 		// 自身が持っているUITweener
-		var ownTweener = transform.GetComponent< UITweener >();
+		var ownTweener = transform.GetComponents< UITweener >();
 		if ( null != ownTweener ) {
-			this._openingTweeners.Add( ownTweener );
+			this._openingTweeners.AddRange( ownTweener );
 		}
 		
 		// 子が持っているUITweener

@@ -45,7 +45,11 @@ namespace DG.Tweening
 			if( complete ) onComplete?.Invoke();
 		}
 		public Tween OnComplete( TweenCallback action ) { onComplete = action; return this; }
-		public Tween SetUpdate( bool isIndependentUpdate ) { ignoreTimeScale = isIndependentUpdate; return this; }
+	}
+
+	public static class TweenSettingsExtensions
+	{
+		public static T SetUpdate<T>( this T t, bool isIndependentUpdate ) where T : Tween { t.ignoreTimeScale = isIndependentUpdate; return t; }
 	}
 
 	public class Tweener : Tween

@@ -17,7 +17,7 @@ namespace Qualetro
 			return DOVirtual.Float(Time.timeScale, timeScale, duration, delegate( float v ) 
 			{
 				 Time.timeScale = v;	
-			}); 
+			}).SetUpdate( true ); 
 		}	
 	
 		/// <summary>
