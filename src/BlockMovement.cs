@@ -274,7 +274,7 @@ public class BlockMovement : MonoBehaviour
     // 터치 정지
     void StopTouch()
     {
-        iTween.StopByName(TOUCHUP_TWEEN);
+        iTween.StopByName(gameObject, TOUCHUP_TWEEN);
         touchTarget = null;
         Debug.Log($"StopTouch - {thisblockId}");
     }
@@ -567,7 +567,7 @@ public class BlockMovement : MonoBehaviour
             return;
         }
 
-        iTween.StopByName(TOUCHUP_TWEEN);
+        iTween.StopByName(gameObject, TOUCHUP_TWEEN);
 
         // 드래그 타켓 등록
         dragTarget = gameObject;

@@ -163,11 +163,10 @@ public class NumberPlusActor : MonoBehaviour
       }
       else
       {
-        // Once a step would pass the target, cur is set to the target and onEnd fires on the
-        // following frame.
+        // A step that would pass the target stops on it, and onEnd fires on the following frame.
         if ( to < cur )
         {
-          cur += _step;
+          cur = Mathf.Max( cur + _step, to );
         }
         else
         {

@@ -34,9 +34,9 @@ public class PanelStageAllClear : PopupBase
         {
             levelMarks[i].SetActive(false);
         }
-        // UserStorage.CurLevel must be a valid index into levelMarks; every other mark stays
+        // The played level's mark shows, as its name and stage count do; every other mark stays
         // hidden.
-        levelMarks[UserStorage.CurLevel].SetActive(true);
+        levelMarks[(int)GlobalData.CurLevel].SetActive(true);
     }
 
     private void SetLevelName()

@@ -30,9 +30,9 @@ public class iTween : MonoBehaviour
 		t.complete = args["oncomplete"] as string;
 	}
 
-	public static void StopByName( string name )
+	public static void StopByName( GameObject target, string name )
 	{
-		foreach( var t in FindObjectsOfType<iTween>() ) if( t.tweenName == name ) Destroy( t );
+		foreach( var t in target.GetComponents<iTween>() ) if( t.tweenName == name ) Destroy( t );
 	}
 
 	private void Update()
