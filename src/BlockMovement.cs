@@ -187,7 +187,7 @@ public class BlockMovement : MonoBehaviour
     }
 
     // _start 위치로부터 _target 위치하기 위해서 이동하는 칸수를 리턴함
-    private int GetTargetPow(float _start, float _target)
+    private int GetTargetCol(float _start, float _target)
     {
         var moveValue = Mathf.RoundToInt(Mathf.Abs(_start - Mathf.Clamp(_target, Left, Right)) / (GameController.BoxSize / 100f));
         return moveValue > 5 ? 5 : moveValue;
@@ -302,13 +302,13 @@ public class BlockMovement : MonoBehaviour
     {
         if (thisBlock.Orientation == BlockOrientation.Orientation.Horizontal)
         {
-            var rows = GetTargetPow(startPos.x, transform.position.x);
-            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, rows);
+            var col = GetTargetCol(startPos.x, transform.position.x);
+            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, col);
         }
         else
         {
-            var columns = GetTargetRow(startPos.y, transform.position.y);
-            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, columns);
+            var row = GetTargetRow(startPos.y, transform.position.y);
+            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, row);
         }
 
     }
@@ -507,24 +507,24 @@ public class BlockMovement : MonoBehaviour
 
         if (thisBlock.Orientation == BlockOrientation.Orientation.Horizontal)
         {
-            var rows = GetTargetPow(startPos.x, transform.position.x);
-            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, rows > 5 ? 5 : rows);
+            var col = GetTargetCol(startPos.x, transform.position.x);
+            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, col > 5 ? 5 : col);
             if (GameController.HintMode)
             {
                 _speed = 0.05f; // 빠르게 미치기.
-                int hcol = GetTargetPow(startPos.x, GameController.hintBlock.Get(thisBlock.Length).transform.position.x);
-                thisBlock = GameController.GameBoard.AddNewValue(thisblockId, hcol);
+                int hintCol = GetTargetCol(startPos.x, GameController.hintBlock.Get(thisBlock.Length).transform.position.x);
+                thisBlock = GameController.GameBoard.AddNewValue(thisblockId, hintCol);
             }
         }
         else
         {
-            var columns = GetTargetRow(startPos.y, transform.position.y);
-            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, columns > 5 ? 5 : columns);
+            var row = GetTargetRow(startPos.y, transform.position.y);
+            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, row > 5 ? 5 : row);
             if (GameController.HintMode)
             {
                 _speed = 0.05f; // 빠르게 미치기.
-                int hcol = GetTargetRow(startPos.y, GameController.hintBlock.Get(thisBlock.Length).transform.position.y);
-                thisBlock = GameController.GameBoard.AddNewValue(thisblockId, hcol);
+                int hintRow = GetTargetRow(startPos.y, GameController.hintBlock.Get(thisBlock.Length).transform.position.y);
+                thisBlock = GameController.GameBoard.AddNewValue(thisblockId, hintRow);
             }
         }
 
@@ -593,14 +593,14 @@ public class BlockMovement : MonoBehaviour
 
         if (thisBlock.Orientation == BlockOrientation.Orientation.Horizontal)
         {
-            var rows = GetTargetPow(startPos.x, transform.position.x + force.x);
-            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, rows > 5 ? 5 : rows);
+            var col = GetTargetCol(startPos.x, transform.position.x + force.x);
+            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, col > 5 ? 5 : col);
             _targetValue = GameController.GetBlockPosition(thisBlock).x;
         }
         else
         {
-            var columns = GetTargetRow(startPos.y, transform.position.y + force.y);
-            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, columns > 5 ? 5 : columns);
+            var row = GetTargetRow(startPos.y, transform.position.y + force.y);
+            thisBlock = GameController.GameBoard.AddNewValue(thisblockId, row > 5 ? 5 : row);
             _targetValue = GameController.GetBlockPosition(thisBlock).y;
         }
 

@@ -84,10 +84,10 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public float boxSize = 76f;
 	/// <summary>
-	/// Holds the current stage ID. Set copies it from GlobalData.CurStageID, and SetNewLevel writes
+	/// Holds the current stage ID. Set copies it from GlobalData.CurStageID, and SetNewStage writes
 	/// it back before loading.
 	/// </summary>
-	public int currLevel = 1;
+	public int currStageID = 1;
 
 	public enum Difficulty { Easy, Medium, Hard }
 	public static Difficulty currDifficulty = Difficulty.Easy;
@@ -195,10 +195,9 @@ public class GameController : MonoBehaviour
 
 	private bool canReceiveReward = false;
 	/// <summary>
-	/// Despite its name, this is the last stage ID of the current level; it is compared with
-	/// currLevel.
+	/// The last stage ID of the current level; it is compared with currStageID.
 	/// </summary>
-	private int MaxLevel {
+	private int EndStageID {
 		get {
 			return SingletonMB<TablePuzzle>.instance.GetEndStageID (GlobalData.CurLevel);
 		}
@@ -224,13 +223,13 @@ public class GameController : MonoBehaviour
 	public void Set ()
 	{
 		instance = this;
-		currLevel = GlobalData.CurStageID;
+		currStageID = GlobalData.CurStageID;
 		BoxSize = boxSize;
 		LeftTopPositon = LeftTopPos;
 
 		InitDragFactor ();
 
-		lblStage.text = SingletonMB<TablePuzzle>.instance.GetStageNumber (GlobalData.CurLevel, currLevel).ToString ();
+		lblStage.text = SingletonMB<TablePuzzle>.instance.GetStageNumber (GlobalData.CurLevel, currStageID).ToString ();
 		TotalMove = 0;
 
 		EventDelegate.Set (btnPause.onClick, delegate {
@@ -267,21 +266,21 @@ public class GameController : MonoBehaviour
 	private void SetPrevStageButton(){
 		bool isLocked = false;
 		int startStageId = SingletonMB<TablePuzzle>.instance.GetStartStageId (GlobalData.CurLevel);
-		if (startStageId == currLevel && 0 == (int)GlobalData.CurLevel) {
+		if (startStageId == currStageID && 0 == (int)GlobalData.CurLevel) {
 			isLocked = true;
 		}
 		btnStagePrev.isEnabled = !isLocked;
 	}
 	/// <summary>
-	/// Within a level, the button follows the lock of stage currLevel + 1. On a level's last stage,
+	/// Within a level, the button follows the lock of stage currStageID + 1. On a level's last stage,
 	/// it is disabled at the maximum level, and otherwise follows the lock of the next level's
 	/// first stage.
 	/// </summary>
 	private void SetNextStageButton(){
 		bool isLocked = false;
 		int endStageId = SingletonMB<TablePuzzle>.instance.GetEndStageID (GlobalData.CurLevel);
-		if (endStageId != currLevel) {
-			isLocked = SingletonMB<TableStage>.instance.IsLocked (GlobalData.CurLevel, currLevel + 1);
+		if (endStageId != currStageID) {
+			isLocked = SingletonMB<TableStage>.instance.IsLocked (GlobalData.CurLevel, currStageID + 1);
 		} else {
 			if (IsMaxLevel (GlobalData.CurLevel)) {
 				isLocked = true;
@@ -308,24 +307,24 @@ public class GameController : MonoBehaviour
 	private void OnClick_StagePrev(){
 		System.Action _stageMover = null;
 		int startStageId = SingletonMB<TablePuzzle>.instance.GetStartStageId (GlobalData.CurLevel);
-		if (startStageId != currLevel) {
+		if (startStageId != currStageID) {
 			_stageMover = () => {
-				currLevel--;
-				SetNewLevel ();
+				currStageID--;
+				SetNewStage ();
 			};
 		} else {
 			if (0 != (int)GlobalData.CurLevel) {
 				_stageMover = () => {
 					GlobalData.CurLevel--;
-					currLevel = SingletonMB<TablePuzzle>.instance.GetEndStageID (GlobalData.CurLevel);
-					SetNewLevel ();
+					currStageID = SingletonMB<TablePuzzle>.instance.GetEndStageID (GlobalData.CurLevel);
+					SetNewStage ();
 				};
 			}
 		}
 
 		if (null != _stageMover) {
-			bool hasExp = 0 != totalMove;
-			if (!hasExp && !HintMode) {
+			bool hasMoves = 0 != totalMove;
+			if (!hasMoves && !HintMode) {
 				_stageMover.Invoke ();
 			} else {
 				var panel = GameManager.instance.OpenPopup (Qualetro.PopupType.stageMoveConfirm) as PanelStageMoveConfirm;
@@ -348,14 +347,14 @@ public class GameController : MonoBehaviour
 	private void OnClick_StageNext(){
 		System.Action _stageMover = null;
 		int endStageId = SingletonMB<TablePuzzle>.instance.GetEndStageID (GlobalData.CurLevel);
-		if (endStageId != currLevel) {
+		if (endStageId != currStageID) {
 			_stageMover = () => {
-				bool isLocked = SingletonMB<TableStage>.instance.IsLocked (GlobalData.CurLevel, currLevel + 1);
+				bool isLocked = SingletonMB<TableStage>.instance.IsLocked (GlobalData.CurLevel, currStageID + 1);
 				if (isLocked) {
 					return;
 				}
-				currLevel++;
-				SetNewLevel ();
+				currStageID++;
+				SetNewStage ();
 			};
 		} else {
 			if (Qualetro.Level.ultimate != GlobalData.CurLevel) {
@@ -367,15 +366,15 @@ public class GameController : MonoBehaviour
 						return;
 					}
 					GlobalData.CurLevel = level;
-					currLevel = newStage;
-					SetNewLevel ();
+					currStageID = newStage;
+					SetNewStage ();
 				};
 			}
 		}
 		if (null != _stageMover) {
 			bool nocost = IsFirstStageInFirstLevel ();
-			bool hasExp = 0 != totalMove;
-			if (hasExp || (!nocost && HintMode)) {
+			bool hasMoves = 0 != totalMove;
+			if (hasMoves || (!nocost && HintMode)) {
 				var panel = GameManager.instance.OpenPopup (Qualetro.PopupType.stageMoveConfirm) as PanelStageMoveConfirm;
 				if (null == panel) {
 					return;
@@ -390,12 +389,12 @@ public class GameController : MonoBehaviour
 
 	/// <summary>
 	/// Stopping coroutines cancels a pending GetSolution before the same stage reloads, because
-	/// currLevel is unchanged.
+	/// currStageID is unchanged.
 	/// </summary>
 	private void Replay ()
 	{
 		StopAllCoroutines ();
-		SetNewLevel ();
+		SetNewStage ();
 	}
 
 	private void InitDragFactor(){
@@ -418,36 +417,34 @@ public class GameController : MonoBehaviour
 	}
 
 	// 블록판 설정
-	public void SetPuzzle(Board b)
+	public void SetPuzzle(Board _board)
 	{
 		GameManager.instance.ClearBlocks ();
 
 		GlobalData.Theme = GameManager.instance.GetBlockTheme (GlobalData.CurLevel, GlobalData.CurStageID);
-		gameObjs = new GameObject[b._blocks.Length];
-		for (int i = 0; i < b._blocks.Length; i++)
+		gameObjs = new GameObject[_board._blocks.Length];
+		for (int i = 0; i < _board._blocks.Length; i++)
 		{
-			GameObject tp;
+			GameObject blockObj;
 			if (i == 0)
 			{
-				GameObject playerBlock_l = GameManager.instance.GetPlayerBlock();
-				SetTransformBlock(playerBlock_l, b._blocks[i]);
-				tp = playerBlock_l;
+				blockObj = GameManager.instance.GetPlayerBlock();
+				SetTransformBlock(blockObj, _board._blocks[i]);
 			}
 			else
 			{
-				GameObject block_l = GameManager.instance.GetBlock(b._blocks[i].Orientation, b._blocks[i].Length);
-				SetTransformBlock(block_l, b._blocks[i]);
-				tp = block_l;
+				blockObj = GameManager.instance.GetBlock(_board._blocks[i].Orientation, _board._blocks[i].Length);
+				SetTransformBlock(blockObj, _board._blocks[i]);
 			}
-			BlockMovement tmp = tp.GetComponent<BlockMovement>();
-			tmp.Init(this);
-			tmp.thisBlock = b.Blocks[i];
-			tmp.thisblockId = i;
-			tmp.startPos = LeftTopPos;
-			tp.name = i.ToString();
-			tp.tag = "Game";
+			BlockMovement blockMovement = blockObj.GetComponent<BlockMovement>();
+			blockMovement.Init(this);
+			blockMovement.thisBlock = _board.Blocks[i];
+			blockMovement.thisblockId = i;
+			blockMovement.startPos = LeftTopPos;
+			blockObj.name = i.ToString();
+			blockObj.tag = "Game";
 
-			gameObjs[i] = tp;
+			gameObjs[i] = blockObj;
 		}
 		touchOrder = 0;
 		levelClear = false;
@@ -522,7 +519,7 @@ public class GameController : MonoBehaviour
 
 	private void SetTransformBlock(GameObject _block, Block _blockInfo)
 	{
-		SpriteRenderer tmptp = _block.GetComponent<SpriteRenderer>();
+		SpriteRenderer spriteRenderer = _block.GetComponent<SpriteRenderer>();
 
 		if (_blockInfo.Orientation == Orientation.Horizontal)
 		{
@@ -535,7 +532,7 @@ public class GameController : MonoBehaviour
 			_block.transform.localRotation = Quaternion.Euler(new Vector3(0, 180, -90));
 		}
 
-		_block.name = tmptp.sprite.name;
+		_block.name = spriteRenderer.sprite.name;
 
 		_block.transform.position = GetBlockPosition(_blockInfo);
 	}
@@ -577,19 +574,19 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tears down hint and undo state, then loads the stage that currLevel names and updates the
+	/// Tears down hint and undo state, then loads the stage that currStageID names and updates the
 	/// stage label.
 	/// </summary>
-	public void SetNewLevel()
+	public void SetNewStage()
 	{
 
 		ClearStage();
 
-		GlobalData.CurStageID = currLevel;
+		GlobalData.CurStageID = currStageID;
 		GameBoard = GetPuzzle(GlobalData.CurStageID);
 		SetPuzzle(GameBoard);
 
-		lblStage.text = SingletonMB<TablePuzzle>.instance.GetStageNumber (GlobalData.CurLevel, currLevel).ToString ();
+		lblStage.text = SingletonMB<TablePuzzle>.instance.GetStageNumber (GlobalData.CurLevel, currStageID).ToString ();
 	}
 
 	private void ClearStage()
@@ -709,7 +706,7 @@ public class GameController : MonoBehaviour
 	/// clear popup follows once it closes.
 	/// </summary>
 	public void OpenClearPopup(System.Action _onEnd){
-		if (canReceiveReward && currLevel == MaxLevel) {
+		if (canReceiveReward && currStageID == EndStageID) {
 			GameManager.instance.OpenPopup (Qualetro.PopupType.StageAllClear, () => {
 				OpenStageClearPopup(clearResult, clearStarNum, _onEnd);
 			});
@@ -779,16 +776,16 @@ public class GameController : MonoBehaviour
 	private void GotoNextStage(){
 		transObj.SetActive (false);
 
-		if (currLevel < MaxLevel) {
-			currLevel++;
-			SetNewLevel ();
+		if (currStageID < EndStageID) {
+			currStageID++;
+			SetNewStage ();
 		} else {
 			if (SingletonMB<TableStage>.instance.IsFinalLevel (GlobalData.CurLevel)) {
-				SetNewLevel ();
+				SetNewStage ();
 			} else {
 				GlobalData.CurLevel++;
-				currLevel = SingletonMB<TablePuzzle>.instance.GetStartStageId (GlobalData.CurLevel);
-				SetNewLevel ();
+				currStageID = SingletonMB<TablePuzzle>.instance.GetStartStageId (GlobalData.CurLevel);
+				SetNewStage ();
 			}
 		}
 	}
@@ -817,9 +814,9 @@ public class GameController : MonoBehaviour
 		return GameBoard._blocks[0]._col > 4;
 	}
 
-	public bool IsCleared(int _playerPow)
+	public bool IsCleared(int _playerCol)
 	{
-		return GameBoard.IsCleared (_playerPow);
+		return GameBoard.IsCleared (_playerCol);
 	}
 
 	/// <summary>
@@ -840,10 +837,10 @@ public class GameController : MonoBehaviour
 			hintObj_3.SetActive(false);
 
 			// Any length other than 2 gets the 3-cell ghost.
-			GameObject tmpBlock = (_length == 2) ? hintObj_2 : hintObj_3;
-			tmpBlock.SetActive(true);
+			GameObject hintObj = (_length == 2) ? hintObj_2 : hintObj_3;
+			hintObj.SetActive(true);
 
-			return tmpBlock;
+			return hintObj;
 		}
 		public void HideAll()
 		{
@@ -863,20 +860,20 @@ public class GameController : MonoBehaviour
 			g => g.transform.position == GetBlockPosition (_oldBlock)
 		);
 		if (candidates.Count > 0) {
-			GameObject tmpGO = candidates [0];
+			GameObject hintTarget = candidates [0];
 
 			for (int i = 0; i < gameObjs.Length; i++) {
 				gameObjs [i].GetComponent<BlockMovement> ().isthiscurrHintObj = false;
 			}
 
-			BlockMovement tmp = tmpGO.GetComponent<BlockMovement>();
-			tmp.isthiscurrHintObj = true;
+			BlockMovement hintMovement = hintTarget.GetComponent<BlockMovement>();
+			hintMovement.isthiscurrHintObj = true;
 
 
 
 			SetTransformHintBlock (hintBlock.Get (_newBlock.Length), _newBlock);
 
-			HintArrow.transform.position = tmp.GetBodyCenterPos();
+			HintArrow.transform.position = hintMovement.GetBodyCenterPos();
 
 			// Detached while rotating and scaling so that the local values act in world space. It
 			// is then parented to the block so the arrow follows it.
@@ -899,16 +896,16 @@ public class GameController : MonoBehaviour
 				}
 			}
 			HintArrow.transform.localScale = Vector3.one;
-			HintArrow.transform.parent = tmpGO.transform;
+			HintArrow.transform.parent = hintTarget.transform;
 		}
 	}
 
 	/// <summary>
-	/// levelno is a stage ID within GlobalData.CurLevel.
+	/// _stageID is within GlobalData.CurLevel.
 	/// </summary>
-	private Board GetPuzzle(int levelno)
+	private Board GetPuzzle(int _stageID)
 	{
-		return SingletonMB<TablePuzzle>.instance.GetPuzzle (GlobalData.CurLevel, levelno);
+		return SingletonMB<TablePuzzle>.instance.GetPuzzle (GlobalData.CurLevel, _stageID);
 	}
 
 	/// <summary>

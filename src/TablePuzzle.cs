@@ -126,14 +126,14 @@ public class TablePuzzle : SingletonMB<TablePuzzle>
 	private PuzzleInfo GetPuzzleInfo(Qualetro.Level _level, int _id)
 	{
 		int index = _id - this.GetStartStageId( _level );			
-		List<PuzzleInfo> peters = puzzles[(int)_level];
+		List<PuzzleInfo> levelPuzzles = puzzles[(int)_level];
 
 		// An id past the end of the level returns the level's last puzzle instead of throwing.
-		if (peters.Count <= index) {
-			return peters[peters.Count - 1];
+		if (levelPuzzles.Count <= index) {
+			return levelPuzzles[levelPuzzles.Count - 1];
 		}
 
-		return peters[index];
+		return levelPuzzles[index];
 	}
 
 
