@@ -266,7 +266,7 @@ public class GameController : MonoBehaviour
 	private void SetPrevStageButton(){
 		bool isLocked = false;
 		int startStageId = SingletonMB<TablePuzzle>.instance.GetStartStageId (GlobalData.CurLevel);
-		if (startStageId == currStageID && 0 == (int)GlobalData.CurLevel) {
+		if (startStageId == currStageID && Qualetro.Level.beginner == GlobalData.CurLevel) {
 			isLocked = true;
 		}
 		btnStagePrev.isEnabled = !isLocked;
@@ -294,8 +294,8 @@ public class GameController : MonoBehaviour
 	}
 
 	private bool IsMaxLevel(Qualetro.Level _level){
-		// Level index 4 and above counts as the last level.
-		return 4 <= (int)_level;
+		// The ultimate level and above counts as the last level.
+		return Qualetro.Level.ultimate <= _level;
 	}
 
 	/// <summary>
@@ -313,7 +313,7 @@ public class GameController : MonoBehaviour
 				SetNewStage ();
 			};
 		} else {
-			if (0 != (int)GlobalData.CurLevel) {
+			if (Qualetro.Level.beginner != GlobalData.CurLevel) {
 				_stageMover = () => {
 					GlobalData.CurLevel--;
 					currStageID = SingletonMB<TablePuzzle>.instance.GetEndStageID (GlobalData.CurLevel);
@@ -470,7 +470,7 @@ public class GameController : MonoBehaviour
 	}
 
 	private bool IsFirstStageInFirstLevel(){
-		return (0 == (int)GlobalData.CurLevel && 1 == GlobalData.CurStageID);
+		return (Qualetro.Level.beginner == GlobalData.CurLevel && 1 == GlobalData.CurStageID);
 	}
 
 	/// <summary>

@@ -189,12 +189,12 @@ public class PanelClear : PopupBase {
 
 	private bool IsMaxStageOfMaxLevel() {
 		int endID = SingletonMB<TablePuzzle>.instance.GetEndStageID(GlobalData.CurLevel);
-		// Level 4 at the table's end stage ID gives true; level 3's end stage still allows next.
+		// The ultimate level's end stage gives true; the super level's end stage still allows next.
 		return endID == GlobalData.CurStageID && IsMaxLevel(GlobalData.CurLevel);
 	}
 
 	private bool IsMaxLevel(Qualetro.Level _level) {
-		return (int)_level >= 4;
+		return _level >= Qualetro.Level.ultimate;
 	}
 
 	private void SetSkipButtonActive(bool _enabled) {

@@ -26,7 +26,7 @@ public class TableStage : SingletonMB<TableStage>
 		public StageData( Level _level, int _stageID ) {
 			// Only the stage with id 1 in level 0 starts unlocked; every other stage without saved
 			// data starts locked.
-			bool firstLockStage = ( (int)_level == 0 ) && ( _stageID == 1);
+			bool firstLockStage = ( _level == Level.beginner ) && ( _stageID == 1);
 			this.locked=!firstLockStage;
 		}
 		
@@ -223,7 +223,7 @@ public class TableStage : SingletonMB<TableStage>
 	
 	public bool IsFinalLevel(Level _level)
 	{
-		return ( 5 <= (int)_level ) ;
+		return ( Level.count <= _level ) ;
 	}
 	
 	private void Save(Level _level, int _stageID)
